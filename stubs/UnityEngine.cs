@@ -175,10 +175,9 @@ namespace UnityEngine
         // Moves the bodies, then tells each pair of unit squares that has just come to overlap.
         static void Step(List<GameObject> active)
         {
-            foreach (GameObject o in active.Where(o => o.GetComponent<Rigidbody2D>() != null))
+            foreach (Rigidbody2D body in active.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
             {
-                Vector2 v = o.GetComponent<Rigidbody2D>().velocity;
-                o.transform.position += new Vector3(v.x, v.y) * 0.02f;
+                body.transform.position += new Vector3(body.velocity.x, body.velocity.y) * 0.02f;
             }
             List<GameObject> solid = active.Where(o => o.GetComponent<Collider2D>() != null).ToList();
             for (int i = 0; i < solid.Count; i++)
