@@ -88,9 +88,9 @@ public class EnemyIASBS : MonoBehaviour
                     {
                         SwitchDirection();
                     }
-                    // Speed is scaled by frame time here, then by maxSpeed in FixedUpdate: speed
-                    // 20 at 0.02s gives 0.4, times 10 gives 4 units per second.
-                    _velocity.x = -speed * Time.deltaTime;
+                    // Speed is scaled by the physics step here, then by maxSpeed in FixedUpdate:
+                    // speed 20 at 0.02s gives 0.4, times 10 gives 4 units per second.
+                    _velocity.x = -speed * Time.fixedDeltaTime;
                 }
                 else
                 {
@@ -98,7 +98,7 @@ public class EnemyIASBS : MonoBehaviour
                     {
                         SwitchDirection();
                     }
-                    _velocity.x = speed * Time.deltaTime;
+                    _velocity.x = speed * Time.fixedDeltaTime;
                 }
             }
             else
@@ -120,7 +120,7 @@ public class EnemyIASBS : MonoBehaviour
                     {
                         SwitchDirection();
                     }
-                    _velocity.y = -speed * Time.deltaTime;
+                    _velocity.y = -speed * Time.fixedDeltaTime;
                 }
                 else
                 {
@@ -128,7 +128,7 @@ public class EnemyIASBS : MonoBehaviour
                     {
                         SwitchDirection();
                     }
-                    _velocity.y = speed * Time.deltaTime;
+                    _velocity.y = speed * Time.fixedDeltaTime;
                 }
             }
             // Runs once per frame, so the velocity chosen here is applied by the following physics

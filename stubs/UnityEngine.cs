@@ -41,6 +41,7 @@ namespace UnityEngine
         public static float timeScale = 1;
         // Every frame is one 0.02 s physics step.
         public static float deltaTime => 0.02f * timeScale;
+        public static float fixedDeltaTime = 0.02f;
     }
 
     public static class Input
