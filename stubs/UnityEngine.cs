@@ -40,8 +40,8 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         // Every frame is one 0.02 s physics step.
-        public static float deltaTime => 0.02f * timeScale;
         public static float fixedDeltaTime = 0.02f;
+        public static float deltaTime => fixedDeltaTime * timeScale;
     }
 
     public static class Input
@@ -178,7 +178,7 @@ namespace UnityEngine
         {
             foreach (Rigidbody2D body in active.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
             {
-                body.transform.position += new Vector3(body.velocity.x, body.velocity.y) * 0.02f;
+                body.transform.position += new Vector3(body.velocity.x, body.velocity.y) * Time.fixedDeltaTime;
             }
             List<GameObject> solid = active.Where(o => o.GetComponent<Collider2D>() != null).ToList();
             for (int i = 0; i < solid.Count; i++)
