@@ -45,7 +45,7 @@ public static class Program
     {
         Input.SetAxis("Horizontal", horizontal);
         Input.SetAxis("Vertical", vertical);
-        for (int i = 0; i < MathF.Round(seconds / 0.02f); i++)
+        for (int i = 0; i < MathF.Round(seconds / Time.fixedDeltaTime); i++)
         {
             Engine.Frame();
         }

@@ -37,9 +37,9 @@ public class GameTests
     {
         List<int> flips = new();
         float last = Player.transform.eulerAngles.z;
-        for (int frames = 1; frames <= seconds / 0.02f; frames++)
+        for (int frames = 1; frames <= seconds / Time.fixedDeltaTime; frames++)
         {
-            Hold(horizontal, 0, 0.02f);
+            Hold(horizontal, 0, Time.fixedDeltaTime);
             float angle = Player.transform.eulerAngles.z;
             Assert.Equal(12, Math.Abs(angle));
             if (angle != last && frames > 1)
@@ -78,7 +78,7 @@ public class GameTests
         List<int> slowRuns = new List<int> { 0 };
         for (int frame = 0; frame < 500; frame++)
         {
-            Hold(0.01f, 0, 0.02f);
+            Hold(0.01f, 0, Time.fixedDeltaTime);
             if (Velocity.x < 0.03f)
             {
                 slowRuns[^1]++;
@@ -118,7 +118,7 @@ public class GameTests
     public void TimerCountsDownAndLosesAtZero()
     {
         Text text = TimerObject.GetComponent<Text>();
-        Hold(0, 0, 0.02f);
+        Hold(0, 0, Time.fixedDeltaTime);
         Assert.Equal("Time: 60", text.text);
         Hold(0, 0, 30);
         Assert.Equal("Time: 30", text.text);
@@ -148,7 +148,7 @@ public class GameTests
         List<Vector3> dog = new(), cat = new();
         for (int frame = 0; frame < 150; frame++)
         {
-            Hold(0, 0, 0.02f);
+            Hold(0, 0, Time.fixedDeltaTime);
             dog.Add(At(Dog));
             cat.Add(At(Cat));
         }
@@ -169,7 +169,7 @@ public class GameTests
     [Fact]
     public void OnlyTheAlphaWallTurnsHalfTransparent()
     {
-        Hold(0, 0, 0.02f);
+        Hold(0, 0, Time.fixedDeltaTime);
         Color glass = GlassWall.GetComponent<SpriteRenderer>().color;
         Assert.Equal(new Color { r = 0.2f, g = 0.4f, b = 0.6f, a = 0.5f }, glass);
         Assert.Equal(1, SolidWall.GetComponent<SpriteRenderer>().color.a);
@@ -179,9 +179,9 @@ public class GameTests
     public void MenuInstanceStaysTheFirstMenuToWake()
     {
         MenuObject.SetActive(true);
-        Hold(0, 0, 0.02f);
+        Hold(0, 0, Time.fixedDeltaTime);
         new GameObject().AddComponent<Menu>();
-        Hold(0, 0, 0.02f);
+        Hold(0, 0, Time.fixedDeltaTime);
         Assert.Same(MenuObject.GetComponent<Menu>(), Menu.instance);
     }
 }
